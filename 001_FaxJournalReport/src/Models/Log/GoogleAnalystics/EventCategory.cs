@@ -1,0 +1,12 @@
+namespace FaxJournalReport.Models.Log.GoogleAnalystics
+{
+    /// <summary>
+    /// Top level categories for analytics events.
+    /// </summary>
+    public enum EventCategory
+    {
+        BasicInformation,
+        Operation,
+        Error,
+    }
+}

@@ -1,0 +1,12 @@
+namespace FaxJournalReport.Models.Log
+{
+    /// <summary>
+    /// Selects which logging mode applies.
+    /// </summary>
+    public enum LogMode
+    {
+        Debug,
+        Release,
+    }
+
+}

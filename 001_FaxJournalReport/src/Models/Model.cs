@@ -1,0 +1,8 @@
+using Livet;
+
+namespace FaxJournalReport.Models
+{
+    public class Model : NotificationObject
+    {
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Data;
+
+namespace FaxJournalReport.Models.Utilities
+{
+    public static class DataTableHelper
+    {
+
+        public static System.Collections.Generic.IEnumerable<System.Data.DataRow> EnumrateRows(this System.Data.DataTable table)
+        {
+            foreach (System.Data.DataRow row in table.Rows)
+            {
+                yield return row;
+            }
+        }
+
+        public static System.Collections.Generic.IEnumerable<System.Data.DataColumn> EnumrateColumns(this System.Data.DataTable table)
+        {
+            foreach (System.Data.DataColumn column in table.Columns)
+            {
+                yield return column;
+            }
+        }
+
+
+        /// <summary>
+        /// Copies the schema plus rows [startRowIndex, startRowIndex + count). GetRange throws if
+        /// that range exceeds the row count.
+        /// </summary>
+        public static System.Data.DataTable CopyEX(this System.Data.DataTable table, int startRowIndex, int count)
+        {
+
+            var tableTemp = table.Copy();
+            tableTemp.Rows.Clear();
+
+            table.EnumrateRows()
+                .ToList()
+                .GetRange(startRowIndex, count)
+                .Select(row => row.ItemArray.Select(s => s as string).ToArray())
+                .ForEach(rowData => tableTemp.Rows.Add(rowData));
+
+
+            return tableTemp;
+
+        }
+
+
+    }
+}
