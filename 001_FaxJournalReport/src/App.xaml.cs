@@ -1,6 +1,6 @@
 using FaxJournalReport.Models.Error;
 using FaxJournalReport.Models.Log;
-using FaxJournalReport.Models.USB;
+using FaxJournalReport.Models.Communication.USB;
 using FaxJournalReport.ViewModels;
 using Livet;
 using System;

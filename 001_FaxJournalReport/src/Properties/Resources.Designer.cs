@@ -69,6 +69,15 @@ namespace FaxJournalReport.Properties {
         }
         
         /// <summary>
+        ///   {IPアドレスの確認方法} に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        public static string CheckIPAdress {
+            get {
+                return ResourceManager.GetString("CheckIPAdress", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   {接続} に類似しているローカライズされた文字列を検索します。
         /// </summary>
         public static string Connect {
@@ -222,6 +231,15 @@ namespace FaxJournalReport.Properties {
         public static string Error_UsingDevice {
             get {
                 return ResourceManager.GetString("Error_UsingDevice", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   {例：192.168.0.1} に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        public static string ExIPAdress {
+            get {
+                return ResourceManager.GetString("ExIPAdress", resourceCulture);
             }
         }
         

@@ -25,7 +25,7 @@ namespace FaxJournalReport.Views.DebugWindow
 		{
 
 			// Affects only resource strings read after this point.
-			Resources.Culture = (CultureInfo)LangList.SelectedItem;
+			FaxJournalReport.Properties.Resources.Culture = (CultureInfo)LangList.SelectedItem;
 			Close();
 		}
 	}
