@@ -154,7 +154,8 @@ namespace FaxDeviceStandIn
                     var journal = Journal.Load(_JournalPath);
                     if (greeting != null)
                     {
-                        Send(stream, Encoding.ASCII, greeting);
+                        var data = Encoding.ASCII.GetBytes(greeting + "\r\n");
+                        stream.Write(data, 0, data.Length);
                     }
                     string command;
                     while ((command = reader.ReadLine()) != null)

@@ -1,0 +1,105 @@
+using System;
+using System.Linq;
+using System.Threading;
+using FaxJournalReport.Models.Device;
+using FaxJournalReport.ViewModels;
+using Xunit;
+
+namespace FaxJournalReport.Tests
+{
+    [Collection("Loopback")]
+    public class DeviceSelectionTests
+    {
+        public DeviceSelectionTests(LoopbackFixture fixture)
+        {
+            Properties.Settings.Default.SendIDataToGoogleAnalytics = 1;
+        }
+
+        private static void WaitUntil(Func<bool> condition)
+        {
+            var deadline = DateTime.UtcNow + TimeSpan.FromSeconds(15);
+            while (!condition())
+            {
+                Assert.True(DateTime.UtcNow < deadline, "timed out");
+                Thread.Sleep(50);
+            }
+        }
+
+        [Fact]
+        public void DeviceListHoldsOnlySupportedDevices()
+        {
+            var vm = new SelectDevicePageViewModel();
+            WaitUntil(() => !vm.IsCommunicationNow.Value);
+
+            Assert.Equal(new[] { "Brother StandIn A", "Brother StandIn B" }, vm.DeviceList.Select(d => d.ModelName).OrderBy(n => n));
+            Assert.Equal(new[] { LoopbackFixture.Supported, LoopbackFixture.AlsoSupported }, vm.DeviceList.Select(d => d.ConnectionID).OrderBy(n => n));
+            Assert.False(vm.IsDeviceListEmpty.Value);
+
+            BrotherDevice picked = null;
+            vm.OnDeviceSelectedAsObservable.Subscribe(d => picked = d);
+            vm.SelectedDevice.Value = vm.DeviceList[0];
+            vm.SelectDeviceCommand.Execute();
+            Assert.Same(vm.DeviceList[0], picked);
+        }
+
+        [Fact]
+        public void NoAnsweringDeviceLeavesTheListEmpty()
+        {
+            var broadcast = Environment.GetEnvironmentVariable("FAXJOURNAL_SNMP_BROADCAST");
+            Environment.SetEnvironmentVariable("FAXJOURNAL_SNMP_BROADCAST", LoopbackFixture.Silent);
+            try
+            {
+                var vm = new SelectDevicePageViewModel();
+                WaitUntil(() => vm.IsDeviceListEmpty.Value);
+                Assert.Empty(vm.DeviceList);
+                WaitUntil(() => !vm.IsCommunicationNow.Value);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("FAXJOURNAL_SNMP_BROADCAST", broadcast);
+            }
+        }
+
+        private static OneDeviceSelectPageViewModel Search(string destination)
+        {
+            var vm = new OneDeviceSelectPageViewModel();
+            vm.Destination.Value = destination;
+            vm.SearchDeviceCommand.Execute();
+            WaitUntil(() => vm.DeviceSearchState.Value != DeviceSearchStatus.Ready && vm.DeviceSearchState.Value != DeviceSearchStatus.Searching);
+            return vm;
+        }
+
+        [Fact]
+        public void DeviceIsFoundByAddressWithLeadingZerosAndPicked()
+        {
+            var vm = Search("127.000.000.001");
+            Assert.Equal(DeviceSearchStatus.Search_Success, vm.DeviceSearchState.Value);
+            Assert.Equal("Brother StandIn A", vm.ModelName.Value);
+
+            BrotherDevice picked = null;
+            vm.OnDeviceSelectedAsObservable.Subscribe(d => picked = d);
+            Assert.True(vm.SelectDeviceCommand.CanExecute());
+            vm.SelectDeviceCommand.Execute();
+            Assert.Equal(LoopbackFixture.Supported, picked.ConnectionID);
+        }
+
+        [Fact]
+        public void SearchReportsUnsupportedAndMissingDevices()
+        {
+            var unsupported = Search(LoopbackFixture.NoActhis);
+            Assert.Equal(DeviceSearchStatus.Search_Error_NotSupportDevice, unsupported.DeviceSearchState.Value);
+            Assert.Equal("Brother StandIn D", unsupported.ModelName.Value);
+            Assert.False(unsupported.SelectDeviceCommand.CanExecute());
+
+            Assert.Equal(DeviceSearchStatus.Search_Error_NotFoundDevice, Search(LoopbackFixture.Silent).DeviceSearchState.Value);
+        }
+
+        [Fact]
+        public void SearchNeedsAnAddress()
+        {
+            var vm = new OneDeviceSelectPageViewModel();
+            vm.Destination.Value = "";
+            Assert.False(vm.SearchDeviceCommand.CanExecute());
+        }
+    }
+}
