@@ -78,7 +78,7 @@ namespace FaxJournalReport.Tests
 
             BrotherDevice picked = null;
             vm.OnDeviceSelectedAsObservable.Subscribe(d => picked = d);
-            Assert.True(vm.SelectDeviceCommand.CanExecute());
+            WaitUntil(() => vm.SelectDeviceCommand.CanExecute());
             vm.SelectDeviceCommand.Execute();
             Assert.Equal(LoopbackFixture.Supported, picked.ConnectionID);
         }
@@ -89,7 +89,7 @@ namespace FaxJournalReport.Tests
             var unsupported = Search(LoopbackFixture.NoActhis);
             Assert.Equal(DeviceSearchStatus.Search_Error_NotSupportDevice, unsupported.DeviceSearchState.Value);
             Assert.Equal("Brother StandIn D", unsupported.ModelName.Value);
-            Assert.False(unsupported.SelectDeviceCommand.CanExecute());
+            WaitUntil(() => !unsupported.SelectDeviceCommand.CanExecute());
 
             Assert.Equal(DeviceSearchStatus.Search_Error_NotFoundDevice, Search(LoopbackFixture.Silent).DeviceSearchState.Value);
         }
@@ -99,7 +99,8 @@ namespace FaxJournalReport.Tests
         {
             var vm = new OneDeviceSelectPageViewModel();
             vm.Destination.Value = "";
-            Assert.False(vm.SearchDeviceCommand.CanExecute());
+            // The command follows its condition on the scheduler, so it turns off shortly after.
+            WaitUntil(() => !vm.SearchDeviceCommand.CanExecute());
         }
     }
 }
