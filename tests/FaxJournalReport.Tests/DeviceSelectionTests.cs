@@ -28,11 +28,15 @@ namespace FaxJournalReport.Tests
         [Fact]
         public void DeviceListHoldsOnlySupportedDevices()
         {
-            var vm = new SelectDevicePageViewModel();
-            WaitUntil(() => !vm.IsCommunicationNow.Value);
+            SelectDevicePageViewModel vm;
+            using (new UsbRegistryEntries())
+            {
+                vm = new SelectDevicePageViewModel();
+                WaitUntil(() => !vm.IsCommunicationNow.Value);
+            }
 
-            Assert.Equal(new[] { "Brother StandIn A", "Brother StandIn B" }, vm.DeviceList.Select(d => d.ModelName).OrderBy(n => n));
-            Assert.Equal(new[] { LoopbackFixture.Supported, LoopbackFixture.AlsoSupported }, vm.DeviceList.Select(d => d.ConnectionID).OrderBy(n => n));
+            Assert.Equal(new[] { "Brother StandIn A", "Brother StandIn B", "StandIn USB" }, vm.DeviceList.Select(d => d.ModelName).OrderBy(n => n));
+            Assert.Equal(new[] { LoopbackFixture.Supported, LoopbackFixture.AlsoSupported, "USB" }, vm.DeviceList.Select(d => d.ConnectionID).OrderBy(n => n));
             Assert.False(vm.IsDeviceListEmpty.Value);
 
             BrotherDevice picked = null;

@@ -6,7 +6,6 @@ using FaxJournalReport.Models.Communication;
 using FaxJournalReport.Models.Communication.USB;
 using FaxJournalReport.Models.Device;
 using FaxJournalReport.Models.JournalReport;
-using Microsoft.Win32;
 using Xunit;
 
 namespace FaxJournalReport.Tests
@@ -48,24 +47,8 @@ namespace FaxJournalReport.Tests
         [Fact]
         public void UsbDeviceFoundInTheRegistryHasItsJournalLoaded()
         {
-            var software = @"SOFTWARE" + (Environment.Is64BitOperatingSystem ? @"\Wow6432Node" : "") + @"\Brother";
-            try
+            using (new UsbRegistryEntries())
             {
-                using (var model = Registry.LocalMachine.CreateSubKey(software + @"\InstalledInformation\ModelList\Brother\StandIn USB"))
-                {
-                    model.SetValue("PcFaxRx", 1, RegistryValueKind.DWord);
-                }
-                using (var scannerOnly = Registry.LocalMachine.CreateSubKey(software + @"\InstalledInformation\ModelList\Brother\StandIn Scanner"))
-                {
-                    scannerOnly.SetValue("PcFaxRx", 0, RegistryValueKind.DWord);
-                }
-                using (var info = Registry.LocalMachine.CreateSubKey(software + @"\Brother MFL-Pro\BrMfInfo\StandIn USB"))
-                {
-                    info.SetValue("Interface", "USB");
-                    info.SetValue("DeviceName", "StandIn USB");
-                    info.SetValue("USBPID", @"USB\VID_04F9&PID_0245&MI_01&REV_0116\9&1&0&00");
-                }
-
                 var found = Assert.Single(UsbDeviceEnumrator.GetList());
                 Assert.Equal("StandIn USB", found.ModelName);
                 Assert.Equal("VID_04F9", found.UsbVid);
@@ -75,10 +58,6 @@ namespace FaxJournalReport.Tests
                 {
                     AssertReport(FaxJournalReportCreator.Create(communication));
                 }
-            }
-            finally
-            {
-                Registry.LocalMachine.DeleteSubKeyTree(software, false);
             }
         }
 

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using FaxDeviceStandIn;
+using Microsoft.Win32;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -143,5 +144,37 @@ namespace FaxJournalReport.Tests
         }
 
         public void Dispose() => _Listener.Stop();
+    }
+}
+
+namespace FaxJournalReport.Tests
+{
+    /// <summary>
+    /// The registry entries of a USB fax model (whose channel is the stand-in on 127.0.0.1) and of a
+    /// model without fax, as the driver writes them; removed on dispose.
+    /// </summary>
+    public class UsbRegistryEntries : IDisposable
+    {
+        private readonly string _Software = @"SOFTWARE" + (Environment.Is64BitOperatingSystem ? @"\Wow6432Node" : "") + @"\Brother";
+
+        public UsbRegistryEntries()
+        {
+            using (var model = Registry.LocalMachine.CreateSubKey(_Software + @"\InstalledInformation\ModelList\Brother\StandIn USB"))
+            {
+                model.SetValue("PcFaxRx", 1, RegistryValueKind.DWord);
+            }
+            using (var scannerOnly = Registry.LocalMachine.CreateSubKey(_Software + @"\InstalledInformation\ModelList\Brother\StandIn Scanner"))
+            {
+                scannerOnly.SetValue("PcFaxRx", 0, RegistryValueKind.DWord);
+            }
+            using (var info = Registry.LocalMachine.CreateSubKey(_Software + @"\Brother MFL-Pro\BrMfInfo\StandIn USB"))
+            {
+                info.SetValue("Interface", "USB");
+                info.SetValue("DeviceName", "StandIn USB");
+                info.SetValue("USBPID", @"USB\VID_04F9&PID_0245&MI_01&REV_0116\9&1&0&00");
+            }
+        }
+
+        public void Dispose() => Registry.LocalMachine.DeleteSubKeyTree(_Software, false);
     }
 }
