@@ -238,15 +238,6 @@ namespace System.Windows.Interactivity
 
         private Delegate _Handler;
 
-        public EventTrigger()
-        {
-        }
-
-        public EventTrigger(string eventName)
-        {
-            EventName = eventName;
-        }
-
         public string EventName
         {
             get { return (string)GetValue(EventNameProperty); }
