@@ -3,6 +3,7 @@ using System;
 using System.Windows;
 using System.Windows.Interactivity;
 using Livet.Messaging;
+using Livet.Messaging.Windows;
 
 namespace Livet.Behaviors
 {
@@ -121,5 +122,22 @@ namespace Livet.Behaviors.Messaging
         }
 
         protected abstract void InvokeAction(InteractionMessage message);
+    }
+}
+
+namespace Livet.Behaviors.Messaging.Windows
+{
+    /// <summary>
+    /// Closes the window that holds its element when it is given a WindowActionMessage whose Action is Close.
+    /// </summary>
+    public class WindowInteractionMessageAction : InteractionMessageAction<FrameworkElement>
+    {
+        protected override void InvokeAction(InteractionMessage message)
+        {
+            if (message is WindowActionMessage windowMessage && windowMessage.Action == WindowAction.Close)
+            {
+                Window.GetWindow(AssociatedObject)?.Close();
+            }
+        }
     }
 }
