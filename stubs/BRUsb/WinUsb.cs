@@ -9,9 +9,11 @@ namespace BRUsb
     public class WinUsb : IDisposable
     {
         /// <summary>
-        /// The loopback port of the device stand-in's USB channel; 54923 when unset.
+        /// The loopback port of the device stand-in's USB channel; DefaultPort when unset.
         /// </summary>
         public const string PortVariable = "FAXJOURNAL_USB_PORT";
+
+        public const int DefaultPort = 54923;
 
         private const int ReadTimeoutMilliseconds = 5000;
 
@@ -23,12 +25,10 @@ namespace BRUsb
         /// </summary>
         public int Open(string vid, string pid)
         {
-            var setting = Environment.GetEnvironmentVariable(PortVariable);
-            var port = string.IsNullOrEmpty(setting) ? 54923 : int.Parse(setting);
             try
             {
                 _Client = new TcpClient();
-                _Client.Connect(IPAddress.Loopback, port);
+                _Client.Connect(IPAddress.Loopback, ConfiguredPort);
                 _Client.ReceiveTimeout = ReadTimeoutMilliseconds;
                 return 0;
             }
@@ -36,6 +36,15 @@ namespace BRUsb
             {
                 Close();
                 return (int)e.SocketErrorCode;
+            }
+        }
+
+        public static int ConfiguredPort
+        {
+            get
+            {
+                var setting = Environment.GetEnvironmentVariable(PortVariable);
+                return string.IsNullOrEmpty(setting) ? DefaultPort : int.Parse(setting);
             }
         }
 

@@ -10,13 +10,13 @@ using System.Text;
 using System.Threading;
 using BrMIB;
 using BrMIB.SNMP;
+using BRUsb;
 
 namespace FaxDeviceStandIn
 {
     public class Device : IDisposable
     {
         public const int AtCommandPort = 54922;
-        public const int DefaultUsbPort = 54923;
 
         private readonly string _JournalPath;
         private readonly string _Greeting;
@@ -28,7 +28,7 @@ namespace FaxDeviceStandIn
         /// <summary>
         /// Serves on the given loopback address; the USB channel is a TCP port on the same address.
         /// </summary>
-        public Device(string journalPath, IPAddress address, string greeting = "+OK", int usbPort = DefaultUsbPort)
+        public Device(string journalPath, IPAddress address, string greeting = "+OK", int usbPort = WinUsb.DefaultPort)
         {
             if (!IPAddress.IsLoopback(address))
             {
@@ -56,8 +56,8 @@ namespace FaxDeviceStandIn
             }
             string Option(string name) => args.FirstOrDefault(a => a.StartsWith("--" + name + "="))?.Substring(name.Length + 3);
             var address = IPAddress.Parse(options.Count > 1 ? options[1] : "127.0.0.1");
-            var usbPort = Option("usb-port") ?? Environment.GetEnvironmentVariable("FAXJOURNAL_USB_PORT");
-            using (new Device(options[0], address, Option("greeting") ?? "+OK", usbPort == null ? DefaultUsbPort : int.Parse(usbPort)))
+            var usbPort = Option("usb-port");
+            using (new Device(options[0], address, Option("greeting") ?? "+OK", usbPort == null ? WinUsb.ConfiguredPort : int.Parse(usbPort)))
             {
                 Console.WriteLine($"Fax device stand-in on {address}: AT port {AtCommandPort}, SNMP port {MibCommunication.SnmpPort}; Ctrl+C stops it.");
                 var stop = new ManualResetEvent(false);

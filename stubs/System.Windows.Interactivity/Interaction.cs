@@ -128,9 +128,17 @@ namespace System.Windows.Interactivity
             AssociatedObject = null;
         }
 
-        internal abstract void OnAttachedCore();
+        internal virtual void OnAttachedCore() => OnAttached();
 
-        internal abstract void OnDetachingCore();
+        internal virtual void OnDetachingCore() => OnDetaching();
+
+        protected virtual void OnAttached()
+        {
+        }
+
+        protected virtual void OnDetaching()
+        {
+        }
 
         protected override Freezable CreateInstanceCore() => (Freezable)Activator.CreateInstance(GetType());
     }
@@ -142,34 +150,10 @@ namespace System.Windows.Interactivity
     public abstract class Behavior<T> : Behavior where T : DependencyObject
     {
         protected new T AssociatedObject => (T)base.AssociatedObject;
-
-        internal override void OnAttachedCore() => OnAttached();
-
-        internal override void OnDetachingCore() => OnDetaching();
-
-        protected virtual void OnAttached()
-        {
-        }
-
-        protected virtual void OnDetaching()
-        {
-        }
     }
 
     public abstract class TriggerAction : AttachedObject
     {
-        internal override void OnAttachedCore() => OnAttached();
-
-        internal override void OnDetachingCore() => OnDetaching();
-
-        protected virtual void OnAttached()
-        {
-        }
-
-        protected virtual void OnDetaching()
-        {
-        }
-
         internal void CallInvoke(object parameter) => Invoke(parameter);
 
         protected abstract void Invoke(object parameter);
@@ -203,14 +187,6 @@ namespace System.Windows.Interactivity
         {
             OnDetaching();
             Actions.Detach();
-        }
-
-        protected virtual void OnAttached()
-        {
-        }
-
-        protected virtual void OnDetaching()
-        {
         }
 
         protected void InvokeActions(object parameter)

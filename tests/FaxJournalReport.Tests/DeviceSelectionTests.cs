@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
+using BrMIB.SNMP;
 using FaxJournalReport.Models.Device;
 using FaxJournalReport.ViewModels;
 using Xunit;
@@ -49,8 +50,8 @@ namespace FaxJournalReport.Tests
         [Fact]
         public void NoAnsweringDeviceLeavesTheListEmpty()
         {
-            var broadcast = Environment.GetEnvironmentVariable("FAXJOURNAL_SNMP_BROADCAST");
-            Environment.SetEnvironmentVariable("FAXJOURNAL_SNMP_BROADCAST", LoopbackFixture.Silent);
+            var broadcast = Environment.GetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable);
+            Environment.SetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable, LoopbackFixture.Silent);
             try
             {
                 var vm = new SelectDevicePageViewModel();
@@ -60,7 +61,7 @@ namespace FaxJournalReport.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("FAXJOURNAL_SNMP_BROADCAST", broadcast);
+                Environment.SetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable, broadcast);
             }
         }
 

@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using BrMIB.SNMP;
 using FaxDeviceStandIn;
 using Microsoft.Win32;
 using Xunit;
@@ -29,7 +30,7 @@ namespace FaxJournalReport.Tests
         {
             Hits = new HitRecorder();
             WebRequest.DefaultWebProxy = new WebProxy(Hits.Url);
-            Environment.SetEnvironmentVariable("FAXJOURNAL_SNMP_BROADCAST", string.Join(",", Supported, AlsoSupported, NoFax, NoActhis));
+            Environment.SetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable, string.Join(",", Supported, AlsoSupported, NoFax, NoActhis));
             Start(Supported, WriteJournal("Brother StandIn A"));
             Start(AlsoSupported, WriteJournal("Brother StandIn B"));
             Start(NoFax, WriteJournal("Brother StandIn C", faxSupport: "0"));
