@@ -1,9 +1,13 @@
 using System;
+using System.Collections.Concurrent;
 using System.Linq;
+using System.Reactive.Concurrency;
+using System.Reactive.Disposables;
 using System.Threading;
 using BrMIB.SNMP;
 using FaxJournalReport.Models.Device;
 using FaxJournalReport.ViewModels;
+using Reactive.Bindings;
 using Xunit;
 
 namespace FaxJournalReport.Tests
@@ -47,11 +51,13 @@ namespace FaxJournalReport.Tests
             Assert.Same(vm.DeviceList[0], picked);
         }
 
-        [Fact]
-        public void NoAnsweringDeviceLeavesTheListEmpty()
+        [Theory]
+        [InlineData(LoopbackFixture.Silent)]
+        [InlineData("no address")]
+        public void NoAnsweringDeviceOrAFailingScanLeavesTheListEmpty(string targets)
         {
             var broadcast = Environment.GetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable);
-            Environment.SetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable, LoopbackFixture.Silent);
+            Environment.SetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable, targets);
             try
             {
                 var vm = new SelectDevicePageViewModel();
@@ -62,6 +68,47 @@ namespace FaxJournalReport.Tests
             finally
             {
                 Environment.SetEnvironmentVariable(MibCommunication.BroadcastAddressesVariable, broadcast);
+            }
+        }
+
+        /// <summary>
+        /// Holds what is scheduled until Run, as a UI dispatcher does while its thread is busy.
+        /// </summary>
+        private class HeldScheduler : LocalScheduler
+        {
+            private readonly ConcurrentQueue<Action> _Held = new ConcurrentQueue<Action>();
+
+            public override IDisposable Schedule<TState>(TState state, TimeSpan dueTime, Func<IScheduler, TState, IDisposable> action)
+            {
+                _Held.Enqueue(() => action(this, state));
+                return Disposable.Empty;
+            }
+
+            public void Run()
+            {
+                while (_Held.TryDequeue(out var action))
+                {
+                    action();
+                }
+            }
+        }
+
+        [Fact]
+        public void DevicesNotYetAddedToTheListStillCount()
+        {
+            var held = new HeldScheduler();
+            ReactivePropertyScheduler.SetDefault(held);
+            try
+            {
+                var vm = new SelectDevicePageViewModel();
+                WaitUntil(() => !vm.IsCommunicationNow.Value);
+                Assert.False(vm.IsDeviceListEmpty.Value);
+                held.Run();
+                Assert.Equal(2, vm.DeviceList.Count);
+            }
+            finally
+            {
+                ReactivePropertyScheduler.SetDefaultSchedulerFactory(null);
             }
         }
 

@@ -136,6 +136,7 @@ namespace FaxJournalReport.ViewModels
 
         private void ReloadDeviceList(IObservable<BrotherDevice> UsbDeviceList, IObservable<BrotherDevice> NetworkDeviceList)
         {
+            var found = false;
             // The flags are set and the list is cleared before switching to the thread pool, so
             // the UI shows the busy state before any device arrives.
             Observable.Return(1)
@@ -144,11 +145,13 @@ namespace FaxJournalReport.ViewModels
                 .Do(_ => DeviceList.ClearOnScheduler())
                 .ObserveOn(ThreadPoolScheduler.Instance)
                 .SelectMany(_ => Observable.Merge(UsbDeviceList, NetworkDeviceList))
-                .Subscribe(device => DeviceList.AddOnScheduler(device), () =>
+                // A failing scan ends like a finished one, keeping the devices found before it.
+                .Catch(Observable.Empty<BrotherDevice>())
+                .Subscribe(device => { found = true; DeviceList.AddOnScheduler(device); }, () =>
                 {
-                    // Runs only when both the USB and network scans complete. An error in either
-                    // one would skip this step and leave the busy flag set.
-                    if (DeviceList.IsEmpty())
+                    // Runs when both the USB and network scans have ended. The adds may still wait
+                    // on the list's scheduler, so the scan itself tells whether any device came.
+                    if (!found)
                     {
                         IsDeviceListEmpty.Value = true;
                     }
