@@ -120,8 +120,8 @@ namespace GoogleAnalyticsLib
         }
 
         /// <summary>
-        /// Keys and values are joined as they are, with no URL encoding, so a value holding
-        /// "&amp;", "=" or a space changes the query.
+        /// Each value is URL-encoded, so a value holding "&amp;", "=", a space or non-ASCII text
+        /// stays one value.
         /// </summary>
         private string CreateParameters(IEnumerable<KeyValuePair<string, string>> list)
         {
@@ -129,7 +129,7 @@ namespace GoogleAnalyticsLib
             foreach (var kvp in list)
             {
                 // A null value leaves an empty value, as in "ec=".
-                result += kvp.Key + "=" + kvp.Value + "&";
+                result += kvp.Key + "=" + System.Uri.EscapeDataString(kvp.Value ?? "") + "&";
             }
 
             // Removes the one trailing "&" left by the loop; an empty list gives an empty string.

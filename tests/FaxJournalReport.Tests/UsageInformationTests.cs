@@ -95,7 +95,7 @@ namespace FaxJournalReport.Tests
         }
 
         [Fact]
-        public void UrlLeavesOutWhatIsNotGiven()
+        public void UrlLeavesOutWhatIsNotGivenAndEncodesValues()
         {
             var url = new GoogleAnalysticsUrl("UA-1", "c1", new ApplicationInformation("App"));
             Assert.Equal("http://www.google-analytics.com/collect?v=1&tid=UA-1&cid=c1&an=App&t=event&ec=Cat&ea=Act",
@@ -107,6 +107,8 @@ namespace FaxJournalReport.Tests
                 full.CreateTrackingEventUrl("Cat", "Act", "Lbl", -3));
             Assert.Equal("http://www.google-analytics.com/collect?v=1&tid=UA-1&cid=c1&an=App&av=2.0&t=screenview&cd=Top&ul=ja-JP&sr=1920x1040",
                 full.CreteTrackingScreenViewUrl("Top"));
+            Assert.EndsWith("&t=event&ec=A%26B&ea=x%3Dy&el=%E5%8F%97%E4%BF%A1%20OK",
+                url.CreateTrackingEventUrl("A&B", "x=y", "受信 OK"));
         }
 
         [Theory]
