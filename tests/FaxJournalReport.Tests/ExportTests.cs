@@ -63,12 +63,29 @@ namespace FaxJournalReport.Tests
         }
 
         [Fact]
+        public void CsvQuotesFieldsThatHoldACommaAQuoteOrALineBreak()
+        {
+            var table = Table(0);
+            table.Columns.Add("Name, Dept");
+            table.Rows.Add("1", "Sales \"East\"", "A\r\nB");
+
+            var csv = new CSVFile("Journal", table, "Model", null, null);
+            Assert.Equal(new[] { "No․,Remote,\"Name, Dept\"", "1,\"Sales \"\"East\"\"\",\"A\r\nB\"" }, csv.ContentData.Skip(3));
+        }
+
+        [Fact]
         public void PrintPagesCopyTheirRowsOnly()
         {
             var page = Table(5).CopyEX(2, 2);
             Assert.Equal(new[] { "No․", "Remote" }, page.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(new[] { "3", "4" }, page.Rows.Cast<DataRow>().Select(r => r[0]));
             Assert.Throws<ArgumentException>(() => Table(5).CopyEX(4, 2));
+
+            var typed = new DataTable();
+            typed.Columns.Add("Pages", typeof(int));
+            typed.Rows.Add(3);
+            typed.Rows.Add(4);
+            Assert.Equal(4, typed.CopyEX(1, 1).Rows[0][0]);
         }
 
         [Fact]

@@ -232,24 +232,35 @@ namespace FaxJournalReport.ViewModels
             {
                 Console.WriteLine("Print押下");
                 PageState.Value = ReportPageState.Waiting;
-                
-                PrintDialog printDialog = new PrintDialog();
-                if (printDialog.ShowDialog() != true)
+
+                try
+                {
+                    PrintDialog printDialog = new PrintDialog();
+                    if (printDialog.ShowDialog() != true)
+                    {
+                        PageState.Value = ReportPageState.Ready;
+                        return;
+                    }
+                    XpsDocumentWriter xpsDocumentWrite = PrintQueue.CreateXpsDocumentWriter(printDialog.PrintQueue);
+                    var printTicket = printDialog.PrintTicket;
+                    var imageableSize = printDialog.PrintQueue.GetPrintCapabilities(printTicket).PageImageableArea;
+                    Size pageSize = new Size(imageableSize.ExtentWidth, imageableSize.ExtentHeight);
+                    FixedDocument document = FaxJournalPrintDataCreater.Create(this._FaxJounalReportData.Value, pageSize);
+
+                    xpsDocumentWrite.Write(document, printTicket);
+
+                    GoogleAnalyticsManager googleAnalyticsManager = new GoogleAnalyticsManager();
+                    googleAnalyticsManager.TrackOperationEvent(OperationAction.Print);
+                    PageState.Value = ReportPageState.Ready;
+                }
+                catch (Exception ex)
+                {
+                    this.MessageDialog.OnNext(new ErrorMessageManager(ex, true));
+                }
+                finally
                 {
                     PageState.Value = ReportPageState.Ready;
-                    return;
                 }
-                XpsDocumentWriter xpsDocumentWrite = PrintQueue.CreateXpsDocumentWriter(printDialog.PrintQueue);
-                var printTicket = printDialog.PrintTicket;
-                var imageableSize = printDialog.PrintQueue.GetPrintCapabilities(printTicket).PageImageableArea;
-                Size pageSize = new Size(imageableSize.ExtentWidth, imageableSize.ExtentHeight);
-                FixedDocument document = FaxJournalPrintDataCreater.Create(this._FaxJounalReportData.Value, pageSize);
-
-                xpsDocumentWrite.Write(document, printTicket);
-
-                GoogleAnalyticsManager googleAnalyticsManager = new GoogleAnalyticsManager();
-                googleAnalyticsManager.TrackOperationEvent(OperationAction.Print);
-                PageState.Value = ReportPageState.Ready;
             });
 
             // A refresh is ignored unless the page is Ready, so it cannot overlap a load, delete

@@ -99,13 +99,18 @@ namespace FaxJournalReport.Models.CSV
             // UTF-8 with a byte order mark, so spreadsheet programs recognize the encoding; an
             // existing file is overwritten.
             var sw = new StreamWriter(saveFilePath, false, Encoding.UTF8);
-            foreach (var line in contents)
+            try
             {
-                sw.WriteLine(line);
+                foreach (var line in contents)
+                {
+                    sw.WriteLine(line);
+                }
             }
-            // The writer is closed only on success; an exception while writing leaves the file
-            // handle open until collected.
-            sw.Close();
+            finally
+            {
+                // Closed on failure too, so the file is not left locked.
+                sw.Close();
+            }
         }
     }
 }

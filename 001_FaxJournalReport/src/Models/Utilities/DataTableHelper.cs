@@ -37,7 +37,7 @@ namespace FaxJournalReport.Models.Utilities
             table.EnumrateRows()
                 .ToList()
                 .GetRange(startRowIndex, count)
-                .Select(row => row.ItemArray.Select(s => s as string).ToArray())
+                .Select(row => row.ItemArray)
                 .ForEach(rowData => tableTemp.Rows.Add(rowData));
 
 

@@ -124,14 +124,14 @@ namespace FaxJournalReport.ViewModels.Command
             ContentData.Add(strSeparate);
 
             string ReportDataCaption = @"";
-            // Column captions and cell values are joined with plain commas, using their ToString
-            // text.
+            // Column captions and cell values are joined with commas, using their ToString text,
+            // each quoted where it holds a comma, a double quote or a line break.
             for (int i = 0; i < ReportData.Columns.Count; i++)
             {
                 if (i == 0)
-                    ReportDataCaption = ReportData.Columns[i].ToString();
+                    ReportDataCaption = CsvField(ReportData.Columns[i].ToString());
                 else
-                    ReportDataCaption = ReportDataCaption + @"," + ReportData.Columns[i].ToString();
+                    ReportDataCaption = ReportDataCaption + @"," + CsvField(ReportData.Columns[i].ToString());
             }
             ContentData.Add(ReportDataCaption);
 
@@ -141,15 +141,24 @@ namespace FaxJournalReport.ViewModels.Command
                 for (int j = 0; j < ReportData.Rows[i].ItemArray.Count(); j++)
                 {
                     if (j == 0)
-                        ReportDataItems = ReportData.Rows[i].ItemArray[j].ToString();
+                        ReportDataItems = CsvField(ReportData.Rows[i].ItemArray[j].ToString());
                     else
-                        ReportDataItems = ReportDataItems + @"," + ReportData.Rows[i].ItemArray[j].ToString();
+                        ReportDataItems = ReportDataItems + @"," + CsvField(ReportData.Rows[i].ItemArray[j].ToString());
                 }
                 ContentData.Add(ReportDataItems);
             }
 
             return ContentData;
 
+        }
+
+        /// <summary>
+        /// Encloses a field that holds a comma, a double quote or a line break in double quotes,
+        /// doubling the quotes inside it.
+        /// </summary>
+        private string CsvField(string item)
+        {
+            return item.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0 ? item : "\"" + item.Replace("\"", "\"\"") + "\"";
         }
         #endregion
     }

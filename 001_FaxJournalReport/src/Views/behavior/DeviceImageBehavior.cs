@@ -17,7 +17,7 @@ namespace FaxJournalReport.Views.behavior
 		public static readonly DependencyProperty IsSelectedDeviceProperty =
 			DependencyProperty.Register("IsSelectedDevice",
 				typeof(bool), typeof(DeviceImageBehavior),
-				new UIPropertyMetadata(null));
+				new UIPropertyMetadata(false));
 
 		/// <summary>
 		/// 選択されたデバイスかどうかを指定します

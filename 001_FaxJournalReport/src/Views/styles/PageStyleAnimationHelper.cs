@@ -24,7 +24,7 @@ namespace FaxJournalReport.Views.styles
         /// the shared resource. Returns null when nothing matches.
         /// </summary>
         public static Storyboard GetAnimation(this Page page, TransitionType type) { 
-            return page.Style.Setters.Select(s => s as Setter).
+            return page.Style?.Setters.Select(s => s as Setter).
                 Where(s => s != null).
                 Where(s=>s.Property.Name == "Template").
                 Select(s => s.Value as ControlTemplate).

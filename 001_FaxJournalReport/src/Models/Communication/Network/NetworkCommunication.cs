@@ -27,8 +27,17 @@ namespace FaxJournalReport.Models.Communication.Network
             this.Stream = this.Client.GetStream();
 
             // The device sends a greeting as soon as the socket opens, and it must be consumed
-            // before the first command or it would be read as that command's reply.
-            this.CheckConnection();
+            // before the first command or it would be read as that command's reply. A refused
+            // greeting closes the connection, since no caller gets the object to dispose.
+            try
+            {
+                this.CheckConnection();
+            }
+            catch
+            {
+                this.Dispose();
+                throw;
+            }
         }
 
 

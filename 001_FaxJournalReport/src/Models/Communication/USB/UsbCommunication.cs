@@ -17,6 +17,7 @@ namespace FaxJournalReport.Models.Communication.USB
             this.winUSB = new WinUsb();
             if (this.winUSB.Open(vid, pid) != 0)
             {
+                this.winUSB.Dispose();
                 throw new CommunicationException(CommunicationException.ErrorType.ETC, CommunicationException.CommunicationType.USB, null);
             }
         }

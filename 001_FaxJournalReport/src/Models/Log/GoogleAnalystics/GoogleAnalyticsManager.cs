@@ -62,7 +62,7 @@ namespace FaxJournalReport.Models.Log.GoogleAnalystics
         {
             if (IsEnable())
             {
-                TrackEvent(EventCategory.BasicInformation.ToString(), BasicInformationAction.DotNet_Version.ToString(), System.Diagnostics.FileVersionInfo.GetVersionInfo(System.Reflection.Assembly.GetExecutingAssembly().Location).ToString());
+                TrackEvent(EventCategory.BasicInformation.ToString(), BasicInformationAction.DotNet_Version.ToString(), System.Environment.Version.ToString());
             }
         }
 
