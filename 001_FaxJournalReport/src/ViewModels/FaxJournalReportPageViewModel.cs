@@ -238,7 +238,6 @@ namespace FaxJournalReport.ViewModels
                     PrintDialog printDialog = new PrintDialog();
                     if (printDialog.ShowDialog() != true)
                     {
-                        PageState.Value = ReportPageState.Ready;
                         return;
                     }
                     XpsDocumentWriter xpsDocumentWrite = PrintQueue.CreateXpsDocumentWriter(printDialog.PrintQueue);
@@ -251,7 +250,6 @@ namespace FaxJournalReport.ViewModels
 
                     GoogleAnalyticsManager googleAnalyticsManager = new GoogleAnalyticsManager();
                     googleAnalyticsManager.TrackOperationEvent(OperationAction.Print);
-                    PageState.Value = ReportPageState.Ready;
                 }
                 catch (Exception ex)
                 {
