@@ -94,25 +94,25 @@ namespace FaxJournalReport.ViewModels
                                                         using (ICommunication communication = CommunicationCreator.Create(device))
                                                         {
                                                             await this.LoadFaxJournalReport(communication);
-                                                            return new FaxJournalReportPageViewModel.SelectedDeviceResult() { device = device };
+                                                            return new SelectedDeviceResult() { device = device };
                                                         }
                                                    }
                                                     catch (CommunicationException e)
                                                     {
 
-                                                        return new FaxJournalReportPageViewModel.SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e).GetErrorMessage() };
+                                                        return new SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e).GetErrorMessage() };
                                                     }
                                                     catch (ATCommandException e)
                                                     {
-                                                        return new FaxJournalReportPageViewModel.SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e).GetErrorMessage() };
+                                                        return new SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e).GetErrorMessage() };
                                                     }
                                                     catch (SocketException e)
                                                     {
-                                                        return new FaxJournalReportPageViewModel.SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e).GetErrorMessage() };
+                                                        return new SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e).GetErrorMessage() };
                                                     }
                                                     catch (Exception e)
                                                     {
-                                                        return new FaxJournalReportPageViewModel.SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e,false).GetErrorMessage()};
+                                                        return new SelectedDeviceResult() {errorMessage = new ErrorMessageManager(e,false).GetErrorMessage()};
                                                     }
                                                     finally
                                                     {

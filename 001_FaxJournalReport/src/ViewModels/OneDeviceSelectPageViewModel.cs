@@ -46,8 +46,7 @@ namespace FaxJournalReport.ViewModels
             // Select needs a model name and a finished search. It is blocked after a search that
             // found an unsupported device, but not after one that failed to find a device.
             this.SelectDeviceCommand = ModelName.CombineLatest(this.DeviceSearchState, (s, state) => !String.IsNullOrEmpty(s) && state != DeviceSearchStatus.Ready && state != DeviceSearchStatus.Search_Error_NotSupportDevice).ToReactiveCommand();
-            
-            IPAddress ipAddress = null;
+
             SearchDeviceCommand.ObserveOn(TaskPoolScheduler.Default).Subscribe(async _ =>
             {
                 try
@@ -58,7 +57,7 @@ namespace FaxJournalReport.ViewModels
                     this.DeviceSearchState.Value = DeviceSearchStatus.Searching;
                     // GetIPAddress returns null for input without exactly three dots. The query
                     // then fails and ends in the NotFoundDevice state.
-                    ipAddress = this.GetIPAddress();
+                    var ipAddress = this.GetIPAddress();
 
                     ModelNameMIB modelNameMIB = new ModelNameMIB();
                     List<MIB> mIBs = new List<MIB>() {modelNameMIB};
@@ -113,8 +112,6 @@ namespace FaxJournalReport.ViewModels
 
         private IPAddress GetIPAddress()
         {
-            IPAddress ipAddress;
-
             if (Destination.Value != null && this.Destination.Value.Where(c => c == '.').Count() == 3)
             {
                 Console.WriteLine("Before:" + Destination);
@@ -126,8 +123,7 @@ namespace FaxJournalReport.ViewModels
 
                 // IPAddress.Parse throws on non-numeric parts. That exception is caught by the
                 // search handler.
-                ipAddress = IPAddress.Parse(newipAddress);
-                return ipAddress;
+                return IPAddress.Parse(newipAddress);
             }
             return null;
         }

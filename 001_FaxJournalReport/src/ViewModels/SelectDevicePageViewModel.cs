@@ -88,13 +88,8 @@ namespace FaxJournalReport.ViewModels
 
             var UsbDeviceList =
                 UsbDeviceEnumrator.GetList()
-                    .Select(d =>
-                    {
-                        var modelName = d.ModelName;
-                        var upVid = d.UsbVid;
-                        var upPid = d.UsbPid;
-                        return new BrotherDevice(modelName, upVid, upPid);
-                    }).ToObservable()
+                    .Select(d => new BrotherDevice(d.ModelName, d.UsbVid, d.UsbPid))
+                    .ToObservable()
                     .ObserveOn(ThreadPoolScheduler.Instance)
                         .Where(d =>
                         {
@@ -129,8 +124,7 @@ namespace FaxJournalReport.ViewModels
             {
                 OnDeviceSelectedAsObservable.OnNext(SelectedDevice.Value);
 
-                var action = OperationAction.SelectDevice;
-                new GoogleAnalyticsManager().TrackOperationEvent(action);
+                new GoogleAnalyticsManager().TrackOperationEvent(OperationAction.SelectDevice);
             });
         }
 

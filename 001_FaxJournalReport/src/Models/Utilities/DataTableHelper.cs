@@ -7,17 +7,17 @@ namespace FaxJournalReport.Models.Utilities
     public static class DataTableHelper
     {
 
-        public static System.Collections.Generic.IEnumerable<System.Data.DataRow> EnumrateRows(this System.Data.DataTable table)
+        public static IEnumerable<DataRow> EnumrateRows(this DataTable table)
         {
-            foreach (System.Data.DataRow row in table.Rows)
+            foreach (DataRow row in table.Rows)
             {
                 yield return row;
             }
         }
 
-        public static System.Collections.Generic.IEnumerable<System.Data.DataColumn> EnumrateColumns(this System.Data.DataTable table)
+        public static IEnumerable<DataColumn> EnumrateColumns(this DataTable table)
         {
-            foreach (System.Data.DataColumn column in table.Columns)
+            foreach (DataColumn column in table.Columns)
             {
                 yield return column;
             }
@@ -28,7 +28,7 @@ namespace FaxJournalReport.Models.Utilities
         /// Copies the schema plus rows [startRowIndex, startRowIndex + count). GetRange throws if
         /// that range exceeds the row count.
         /// </summary>
-        public static System.Data.DataTable CopyEX(this System.Data.DataTable table, int startRowIndex, int count)
+        public static DataTable CopyEX(this DataTable table, int startRowIndex, int count)
         {
 
             var tableTemp = table.Copy();

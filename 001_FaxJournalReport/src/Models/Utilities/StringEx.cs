@@ -38,7 +38,7 @@ namespace FaxJournalReport.Models.Utilities
 
         public static byte[] ToByteArray(this string self)
         {
-            return (Encoding.ASCII).GetBytes(self);
+            return Encoding.ASCII.GetBytes(self);
         }
     }
 

@@ -59,7 +59,6 @@ namespace FaxJournalReport.Models.Communication.Network
         /// </summary>
         private byte[] ReceiveData()
         {
-            int readCount = 0;
             var readData = new byte[0];
             int readsize;
             byte[] readBuffer;
@@ -69,7 +68,6 @@ namespace FaxJournalReport.Models.Communication.Network
                 readBuffer = new byte[3000];
                 this.Stream.ReadTimeout = (int)Timeout.TotalMilliseconds;
                 readsize = this.Stream.Read(readBuffer, 0, readBuffer.Length);
-                readCount += readsize;
                 readData = readData.Concat(readBuffer.Take(readsize)).ToArray();
             } while (readsize >= readBuffer.Length);
 

@@ -158,8 +158,8 @@ namespace FaxJournalReport.Models.Communication.USB
                     return null;
                 }
 
-                var vid = vidPid.Substring(0, vidPidSplitterIndex).ToString();
-                var pid = vidPid.Substring(vidPidSplitterIndex + 1).ToString();
+                var vid = vidPid.Substring(0, vidPidSplitterIndex);
+                var pid = vidPid.Substring(vidPidSplitterIndex + 1);
 
                 // The DeviceName value is preferred for display, and the registry model name is
                 // used when it is absent.

@@ -39,7 +39,7 @@ namespace FaxJournalReport.Models.Utilities.KeyAndValueData
             }
             else
             {
-                return new SeparatedKeyAndValueData($"", originalData, "");
+                return new SeparatedKeyAndValueData("", originalData, "");
             }
         }
     }
