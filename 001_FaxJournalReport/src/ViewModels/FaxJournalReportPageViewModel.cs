@@ -240,13 +240,13 @@ namespace FaxJournalReport.ViewModels
                     {
                         return;
                     }
-                    XpsDocumentWriter xpsDocumentWrite = PrintQueue.CreateXpsDocumentWriter(printDialog.PrintQueue);
+                    XpsDocumentWriter xpsDocumentWriter = PrintQueue.CreateXpsDocumentWriter(printDialog.PrintQueue);
                     var printTicket = printDialog.PrintTicket;
                     var imageableSize = printDialog.PrintQueue.GetPrintCapabilities(printTicket).PageImageableArea;
                     Size pageSize = new Size(imageableSize.ExtentWidth, imageableSize.ExtentHeight);
                     FixedDocument document = FaxJournalPrintDataCreater.Create(this._FaxJounalReportData.Value, pageSize);
 
-                    xpsDocumentWrite.Write(document, printTicket);
+                    xpsDocumentWriter.Write(document, printTicket);
 
                     GoogleAnalyticsManager googleAnalyticsManager = new GoogleAnalyticsManager();
                     googleAnalyticsManager.TrackOperationEvent(OperationAction.Print);

@@ -99,9 +99,9 @@ namespace FaxJournalReport.Models.JournalReport
             var recordcount = new FaxJournalRecordCountCommand(communication).Query();
             // Each response carries one leading and one trailing field that are not data, so both
             // are dropped from captions and from rows alike.
-            var footers = new FaxJournalDataCommand(communication, 0, encode).Query();
+            var captions = new FaxJournalDataCommand(communication, 0, encode).Query();
 
-            footers
+            captions
                 .Skip(1)
                 .SkipLast(1)
                 .Select(c => c.Replace('.', '․'))
@@ -113,8 +113,8 @@ namespace FaxJournalReport.Models.JournalReport
             Enumerable.Range(1, recordcount)
                 .Select(i => new FaxJournalDataCommand(communication, i, encode))
                 .Select(command => command.Query().Skip(1).SkipLast(1).ToArray())
-                .Select(tb => tb.Select(s => s.TrimEnd()).ToArray())
-                .ForEach(tb => dt.Rows.Add(tb));
+                .Select(fields => fields.Select(s => s.TrimEnd()).ToArray())
+                .ForEach(fields => dt.Rows.Add(fields));
 
             return dt;
         }

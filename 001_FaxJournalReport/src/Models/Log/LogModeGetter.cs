@@ -5,7 +5,7 @@ namespace FaxJournalReport.Models.Log
     public class LogModeGetter
     {
         private const string RegistryKeySoftware = @"HKEY_LOCAL_MACHINE\SOFTWARE";
-        private const string RegistryKeyBrotherModelList = @"\Brother\BrTrackLog";
+        private const string RegistryKeyBrTrackLog = @"\Brother\BrTrackLog";
         private const string RegistryValue = @"DevTrackLog";
 
         public static LogMode Get()
@@ -35,7 +35,7 @@ namespace FaxJournalReport.Models.Log
 
         private static string GetRegistryKey()
         {
-            return RegistryKeySoftware + GetWow6432Path() + RegistryKeyBrotherModelList;
+            return RegistryKeySoftware + GetWow6432Path() + RegistryKeyBrTrackLog;
         }
     }
 }

@@ -21,14 +21,14 @@ namespace FaxJournalReport.Views.programs
 
         public void NavigateTo(Page page) {
             // Records the current top before the stack changes.
-            RenewBeforePageClassName();
+            RenewBeforePageClassType();
 
             PageList.Push(page);
             _NavigationService?.Navigate(page);
         }
 
         public void GoBack() {
-            RenewBeforePageClassName();
+            RenewBeforePageClassType();
 
             _NavigationService?.GoBack();
 
@@ -41,7 +41,7 @@ namespace FaxJournalReport.Views.programs
             return BeforePageClassType;
         }
 
-        private void RenewBeforePageClassName() {
+        private void RenewBeforePageClassType() {
             BeforePageClassType = PageList.Count > 0
                 ? PageList.Peek().GetType()
                 : null;
