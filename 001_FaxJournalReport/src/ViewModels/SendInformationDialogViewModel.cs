@@ -1,3 +1,4 @@
+using FaxJournalReport.Models.Log.GoogleAnalytics;
 using Livet;
 using Livet.Messaging.Windows;
 using Reactive.Bindings;
@@ -12,7 +13,7 @@ namespace FaxJournalReport.ViewModels
         /// 利用状況を送信するかどうか（未設定の場合は送信する）
         /// </summary>
         public ReactiveProperty<bool> IsSendGoogleAnalytics { get; } = new ReactiveProperty<bool>(
-            Properties.Settings.Default.SendIDataToGoogleAnalytics == 1 || Properties.Settings.Default.SendIDataToGoogleAnalytics == 0,
+            Properties.Settings.Default.SendIDataToGoogleAnalytics == (int)GoogleAnalyticsState.On || Properties.Settings.Default.SendIDataToGoogleAnalytics == (int)GoogleAnalyticsState.NotSelect,
             mode: ReactivePropertyMode.DistinctUntilChanged | ReactivePropertyMode.RaiseLatestValueOnSubscribe);
 
         public ReactiveCommand OKCommand { get; } = new ReactiveCommand();
@@ -25,7 +26,7 @@ namespace FaxJournalReport.ViewModels
                 {
                     // Only 2 means declined, so once OK is pressed the setting never returns to 0.
                     // The dialog is then not treated as unanswered.
-                    Properties.Settings.Default.SendIDataToGoogleAnalytics = isSendGoogleAnalytics ? 1 : 2;
+                    Properties.Settings.Default.SendIDataToGoogleAnalytics = isSendGoogleAnalytics ? (int)GoogleAnalyticsState.On : (int)GoogleAnalyticsState.Off;
                     Properties.Settings.Default.Save();
                     Messenger.Raise(new WindowActionMessage(WindowAction.Close, "WindowAction"));
                 });

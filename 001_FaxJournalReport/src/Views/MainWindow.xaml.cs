@@ -17,11 +17,11 @@ namespace FaxJournalReport.Views
             // dialogs.
             var commandLine = CommandLineParser.Parse(System.Environment.GetCommandLineArgs());
 
-            if (commandLine.ContainsKey("-L"))
+            if (commandLine.ContainsKey(CommandLineOptions.LangChangeMode))
             {
                 new SelectLanguageDialog().ShowDialog();
             }
-            else if (commandLine.ContainsKey("-D"))
+            else if (commandLine.ContainsKey(CommandLineOptions.DebugMode))
             {
                 new SelectLanguageDialog().ShowDialog();
                 new ShowDebugDialogs().showDebugDialogs();

@@ -1,5 +1,6 @@
 using GoogleAnalyticsLib;
 using GoogleAnalyticsLib.Informations;
+using FaxJournalReport.Models.Log.GoogleAnalytics;
 using System;
 
 namespace FaxJournalReport.Models.Log.GoogleAnalystics
@@ -40,7 +41,7 @@ namespace FaxJournalReport.Models.Log.GoogleAnalystics
         /// Only an explicit 1 enables sending. Both 0 (never answered) and 2 (declined) send
         /// nothing.
         /// </summary>
-        private bool IsEnable() => Properties.Settings.Default.SendIDataToGoogleAnalytics == 1;
+        private bool IsEnable() => Properties.Settings.Default.SendIDataToGoogleAnalytics == (int)GoogleAnalyticsState.On;
 
         public void TrackScreenView(ScreenView screen)
         {
