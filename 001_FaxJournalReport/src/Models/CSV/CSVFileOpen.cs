@@ -98,18 +98,13 @@ namespace FaxJournalReport.Models.CSV
         {
             // UTF-8 with a byte order mark, so spreadsheet programs recognize the encoding; an
             // existing file is overwritten.
-            var sw = new StreamWriter(saveFilePath, false, Encoding.UTF8);
-            try
+            // Closed on failure too, so the file is not left locked.
+            using (var sw = new StreamWriter(saveFilePath, false, Encoding.UTF8))
             {
                 foreach (var line in contents)
                 {
                     sw.WriteLine(line);
                 }
-            }
-            finally
-            {
-                // Closed on failure too, so the file is not left locked.
-                sw.Close();
             }
         }
     }
