@@ -131,9 +131,9 @@ namespace FaxJournalReport.Views
 
             DataTable headerAndOnePageDataTable = headerOnlyDataTable.Copy();
             var rows = headerAndOnePageDataTable.Rows;
-            // Only the first row is measured, so every page is sized from its height. Cells that
-            // are not strings become null.
-            rows.Add(FaxJournalReportDataTable.Rows[0].ItemArray.Select(s => s as string).ToArray());
+            // Only the first row is measured, so every page is sized from its height. Its cells
+            // are copied as they are, as the printed pages copy theirs.
+            rows.Add(FaxJournalReportDataTable.Rows[0].ItemArray);
             FaxJournalReportPrintDataGrid_TEMP2.ItemsSource = headerAndOnePageDataTable.DefaultView;
 
             double headerAndOnePageHeight = MeasureHeight(FaxJournalReportPrintDataGrid_TEMP2);
